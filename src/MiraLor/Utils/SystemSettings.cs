@@ -1,0 +1,45 @@
+namespace MiraLor.Utils;
+
+using System.Globalization;
+using QuareFen.Logging;
+
+public class SystemSettings 
+{
+  /// <summary>
+  /// Both getters swallow any exception and return an empty string, so callers must treat an empty
+  /// result as "unknown" rather than as a region name.
+  /// </summary>
+  public static string GetRegion()
+  {
+    string region = string.Empty;
+    try
+    {
+      region = RegionInfo.CurrentRegion.Name;
+    }
+    catch (Exception ex)
+    {
+      string TAG = nameof(GetRegion);
+      Log.WriteRelease(TAG, $"GetRegion failed with exception: => {ex}");
+    }
+
+    return region;
+  }
+
+  public static string GetRegionalFormat()
+  {
+    string region = string.Empty;
+    try
+    {
+      // This is the formatting culture of the calling thread, not the UI culture, so the result
+      // can differ per thread.
+      region = Thread.CurrentThread.CurrentCulture.Name;
+    }
+    catch (Exception ex)
+    {
+      string TAG = nameof(GetRegionalFormat);
+      Log.WriteRelease(TAG, $"GetRegionalFormat failed with exception: => {ex}");
+    }
+
+    return region;
+  }
+}
