@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Contracts.Interfaces;
-using Contracts.Interfaces.FileAccess;
 using QuareFen.Constants.Environment;
 using QuareFen.Telemetry;
 

@@ -1,0 +1,6 @@
+namespace QuareFen.Account.Authorization;
+
+public interface IBrowserLauncher
+{
+    void Open(string uri);
+}

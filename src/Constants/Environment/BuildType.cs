@@ -1,0 +1,7 @@
+namespace QuareFen.Constants.Environment;
+
+public enum BuildType
+{
+    Debug,
+    Release
+}

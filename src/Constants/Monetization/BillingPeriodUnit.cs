@@ -1,0 +1,10 @@
+namespace QuareFen.Constants.Monetization;
+
+public enum BillingPeriodUnit
+{
+    Unspecified,
+    Week,
+    Month,
+    Year,
+    OneOff
+}

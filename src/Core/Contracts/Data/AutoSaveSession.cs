@@ -1,0 +1,5 @@
+namespace QuareFen.Core.Contracts.Data;
+
+public class AutoSaveSession
+{
+}

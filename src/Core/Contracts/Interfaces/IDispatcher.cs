@@ -1,0 +1,6 @@
+namespace QuareFen.Core.Contracts.Interfaces;
+
+public interface IDispatcher
+{
+    void InvokeAsync(Action action);
+}

@@ -1,0 +1,6 @@
+namespace QuareFen.Core.Contracts.Interfaces;
+
+public interface IUriOpener
+{
+    void OpenSafe(string url);
+}

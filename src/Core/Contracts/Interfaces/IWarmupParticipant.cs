@@ -1,0 +1,6 @@
+namespace QuareFen.Core.Contracts.Interfaces;
+
+public interface IWarmupParticipant
+{
+    static abstract void Warmup();
+}

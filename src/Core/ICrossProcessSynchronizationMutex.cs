@@ -1,0 +1,16 @@
+namespace QuareFen.Core;
+
+using System.Threading;
+
+public interface ICrossProcessSynchronizationMutex : IDisposable
+{
+    bool CreatedNew { get; }
+
+    bool WaitOne(int millisecondsTimeout = -1);
+
+    bool WaitOne(int millisecondsTimeout, CancellationToken cancellationToken);
+
+    bool WaitOne(CancellationToken cancellationToken);
+
+    bool ReleaseMutex();
+}

@@ -1,0 +1,6 @@
+namespace QuareFen.Core;
+
+public interface IMutexFactory
+{
+    ICrossProcessSynchronizationMutex CreateCrossProcessSynchronizationMutex(string name);
+}

@@ -1,0 +1,10 @@
+namespace QuareFen.Core;
+
+public interface IServiceLauncher
+{
+    void Launch();
+
+    void RequestLaunch();
+
+    int GetRunningServiceProccessId();
+}

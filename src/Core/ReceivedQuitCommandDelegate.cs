@@ -1,0 +1,3 @@
+namespace QuareFen.Core;
+
+public delegate void ReceivedQuitCommandDelegate();
