@@ -51,6 +51,12 @@ public class WpfServiceLauncher : IServiceLauncher
     public void LaunchCore()
     {
         GetUpdaterInstallInfo(out string startFolder, out string startApp);
+#if DEBUG
+        if (startApp == null)
+        {
+            GetUpdaterDebugInfo(out startFolder, out startApp);
+        }
+#endif
         StartProcess(startFolder, startApp);
     }
 
@@ -80,7 +86,7 @@ public class WpfServiceLauncher : IServiceLauncher
         }
         else
         {
-            logger.LogError($"Failed to find service exe: '{startApp}'.");
+            logger.LogError($"Failed to find service exe: '{updaterExeName}'.");
         }
     }
 
