@@ -9,7 +9,7 @@ public class DayPassedNotifierTests
     {
         var now = new DateTime(2026, 12, 13, 10, 0, 0, DateTimeKind.Utc);
         var clock = new FixedClock { UtcNow = now };
-        using var notifier = new DayPassedNotifier(now.AddDays(-3).AddMilliseconds(200), clock);
+        using var notifier = new DayPassedNotifier(now.AddDays(3).AddMilliseconds(200), clock);
         using var passed = new ManualResetEventSlim();
         notifier.TimePassed += (_, _) => passed.Set();
 
