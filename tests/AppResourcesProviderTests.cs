@@ -4,16 +4,18 @@ using System.Globalization;
 using QuareFen.Constants.Environment;
 using QuareFen.Core;
 using QuareFen.Core.Contracts.Interfaces;
+using QuareFen.Telemetry;
 
 public class AppResourcesProviderTests
 {
     private readonly TestResourceManager first = new TestResourceManager("First");
     private readonly TestResourceManager second = new TestResourceManager("Second");
+    private readonly RecordingTelemetry telemetry = new RecordingTelemetry();
     private readonly AppResourcesProvider provider;
 
     public AppResourcesProviderTests()
     {
-        provider = new AppResourcesProvider(new[] { first, second }, new ReleaseEnvironment(), null);
+        provider = new AppResourcesProvider(new[] { first, second }, new FixedEnvironment(BuildType.Release), telemetry);
     }
 
     [Fact]
@@ -27,8 +29,22 @@ public class AppResourcesProviderTests
     public void MissingKeyGivesNullSafelyAndThrowsOtherwise()
     {
         Assert.Null(provider.GetStringSafe("Missing"));
+#if DEBUG
         Assert.Throws<KeyNotFoundException>(() => provider.GetString("Missing"));
+#endif
     }
+
+#if !DEBUG
+    [Fact]
+    public void ReleaseBuildReportsAMissingKeyInAReleaseEnvironmentAndThrowsInADebugOne()
+    {
+        var debugProvider = new AppResourcesProvider(new[] { first, second }, new FixedEnvironment(BuildType.Debug), telemetry);
+
+        Assert.Null(provider.GetString("Missing"));
+        Assert.Equal("Missing Localized string Missing", Assert.Single(telemetry.Events));
+        Assert.Throws<KeyNotFoundException>(() => debugProvider.GetString("Missing"));
+    }
+#endif
 
     [Fact]
     public void SettingTheCultureReachesEveryManager()
@@ -41,8 +57,15 @@ public class AppResourcesProviderTests
         Assert.Same(culture, second.CultureInfo);
     }
 
-    private sealed class ReleaseEnvironment : IEnvironmentContext
+    private sealed class FixedEnvironment(BuildType buildType) : IEnvironmentContext
     {
-        public BuildType BuildType => BuildType.Release;
+        public BuildType BuildType => buildType;
+    }
+
+    private sealed class RecordingTelemetry : ITelemetry
+    {
+        public List<string> Events { get; } = new List<string>();
+
+        public void SendEvent(string eventName, Dictionary<string, object> properties) => Events.Add(eventName);
     }
 }

@@ -45,7 +45,7 @@ public class AppResourcesProvider : IAppResourcesProvider
 #else
         if(value == null)
         {
-            if (environmentContext.BuildType == BuildType.Debug)
+            if (environmentContext.BuildType != BuildType.Debug)
             {
                  telemetry.SendEvent("Missing Localized string " + resourceKey, new Dictionary<string, object>
                   {

@@ -103,7 +103,7 @@ public class WpfServiceLauncher : IServiceLauncher
             ? $"/C start \"\" \"{exeFullPath}\""
             : $"/C start \"\" \"{exeFullPath}\" {arguments}";
 
-        var process = new Process() { StartInfo = startInfo };
+        using var process = new Process() { StartInfo = startInfo };
         return process.Start();
     }
     private string GetCurrentExePath()
