@@ -124,7 +124,7 @@ internal class PipeServer
                 // from a failure.
                 stopServer = true;
                 // notify of the quit command received
-                QuitCommandReceived?.Invoke();;
+                QuitCommandReceived?.Invoke();
             }
         }
         Log.WriteDebug(TAG, "Pipe thread stopped.");

@@ -18,8 +18,7 @@ public class RegistryStore
         }
         catch (Exception ex)
         {
-            var tag = "RegistryStore";
-            Log.WriteError(tag, $"Failed reading {registryName} registry from {view} registry view. Exception: {ex}");
+            Log.WriteError(nameof(RegistryStore), $"Failed reading {registryName} registry from {view} registry view. Exception: {ex}");
             result = default;
             return false;
         }
@@ -41,10 +40,9 @@ public class RegistryStore
         catch (Exception ex)
         {
             success = false;
-            var tag = "RegistryStore";
             // The logged message includes the value itself, so anything written here ends up in
             // the log.
-            Log.WriteError(tag, $"Failed Writing {registryName} registry with value {value}. Exception: {ex}");
+            Log.WriteError(nameof(RegistryStore), $"Failed Writing {registryName} registry with value {value}. Exception: {ex}");
         }
 
         return success;

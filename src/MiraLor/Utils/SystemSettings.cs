@@ -18,8 +18,7 @@ public class SystemSettings
     }
     catch (Exception ex)
     {
-      string TAG = nameof(GetRegion);
-      Log.WriteRelease(TAG, $"GetRegion failed with exception: => {ex}");
+      Log.WriteRelease(nameof(GetRegion), $"GetRegion failed with exception: => {ex}");
     }
 
     return region;
@@ -36,8 +35,7 @@ public class SystemSettings
     }
     catch (Exception ex)
     {
-      string TAG = nameof(GetRegionalFormat);
-      Log.WriteRelease(TAG, $"GetRegionalFormat failed with exception: => {ex}");
+      Log.WriteRelease(nameof(GetRegionalFormat), $"GetRegionalFormat failed with exception: => {ex}");
     }
 
     return region;
