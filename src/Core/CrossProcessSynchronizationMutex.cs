@@ -39,7 +39,7 @@ public class CrossProcessSynchronizationMutex : ICrossProcessSynchronizationMute
         }
     }
 
-    public bool WaitOne(int millisecondsTimeout = -1)
+    public bool WaitOne(int millisecondsTimeout = Timeout.Infinite)
     {
         try
         {
@@ -85,7 +85,7 @@ public class CrossProcessSynchronizationMutex : ICrossProcessSynchronizationMute
 
     public bool WaitOne(CancellationToken cancellationToken)
     {
-        return WaitOne(-1, cancellationToken);
+        return WaitOne(Timeout.Infinite, cancellationToken);
     }
 
     public bool ReleaseMutex()

@@ -6,7 +6,7 @@ public interface ICrossProcessSynchronizationMutex : IDisposable
 {
     bool CreatedNew { get; }
 
-    bool WaitOne(int millisecondsTimeout = -1);
+    bool WaitOne(int millisecondsTimeout = Timeout.Infinite);
 
     bool WaitOne(int millisecondsTimeout, CancellationToken cancellationToken);
 
