@@ -3,16 +3,16 @@ namespace QuareFen.Core;
 using QuareFen.Core.Contracts.Data;
 using QuareFen.Core.Contracts.Interfaces;
 
+/// <summary>
+/// Fallback that stores nothing: GetSession always returns null and every write or clean-up
+/// call is ignored.
+/// </summary>
 public class AutoSaveSessionFallbackStorage : IAutoSaveSessionsStorage
 {
     public AutoSaveSessionFallbackStorage()
     {
     }
 
-    /// <summary>
-    /// Fallback that stores nothing: GetSession always returns null and every write or clean-up
-    /// call is ignored.
-    /// </summary>
     public void AddOrUpdateSession(string relativePath, string checksum)
     {
         //do nothing

@@ -9,12 +9,12 @@ using QuareFen.Logging;
 /// Manages the service - creates the Unique Mutex, and monitors the corresponding Pipe.
 /// The class implements IDisposable - so the using statement would be most properly used.
 /// </summary>
+/// <remarks>
+/// Owns the single-instance mutex and the quit-command pipe; disposing stops the pipe first,
+/// then releases the mutex.
+/// </remarks>
 public class ServiceApplication : IDisposable
 {
-    /// <summary>
-    /// Owns the single-instance mutex and the quit-command pipe; disposing stops the pipe first,
-    /// then releases the mutex.
-    /// </summary>
     private const string TAG = nameof(ServiceApplication);
 
     private readonly string _instanceMutexName;

@@ -3,12 +3,12 @@ namespace MiraLor.Utils;
 using System.Globalization;
 using QuareFen.Logging;
 
+/// <summary>
+/// Both getters swallow any exception and return an empty string, so callers must treat an empty
+/// result as "unknown" rather than as a region name.
+/// </summary>
 public class SystemSettings 
 {
-  /// <summary>
-  /// Both getters swallow any exception and return an empty string, so callers must treat an empty
-  /// result as "unknown" rather than as a region name.
-  /// </summary>
   public static string GetRegion()
   {
     string region = string.Empty;
